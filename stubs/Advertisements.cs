@@ -1,0 +1,28 @@
+// Stand-in for Unity Ads, an ad service that can't be reached here: an ad is ready once the service
+// is initialized, showing one logs its zone, and a viewer always watches it to the end.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+	public enum ShowResult { Failed, Skipped, Finished }
+
+	public class ShowOptions
+	{
+		public bool pause;
+		public Action<ShowResult> resultCallback;
+	}
+
+	public static class Advertisement
+	{
+		static bool initialized;
+
+		public static void Initialize(string appId, bool testMode) => initialized = true;
+		public static bool isReady(string zoneId) => initialized;
+
+		public static void Show(string zoneId, ShowOptions options = null)
+		{
+			Debug.Log ("Ad shown: " + zoneId);
+			options?.resultCallback?.Invoke (ShowResult.Finished);
+		}
+	}
+}
