@@ -53,11 +53,18 @@ public static class Host
 		GameObject player = new GameObject ("Player") { tag = "Player" };
 		player.AddComponent<TPSA_AI_Eyes> ();
 		player.AddComponent<AutoAim> ();
-		Child ("Weapon Camera", player);
+		PlayerHealth life = player.AddComponent<PlayerHealth> ();
+		WeaponController weapons = Child ("Weapon Camera", player).AddComponent<WeaponController> ();
+		weapons.Weapons = new[] {
+			new Weapon { Damage = 25, ClipSize = 12, TimeBetweenShots = 0.25f },
+			new Weapon { Damage = 40, ClipSize = 30, TimeBetweenShots = 0.1f }
+		};
 		Child ("Main Camera", player).AddComponent<Camera> ().gameObject.tag = "MainCamera";
-		new GameObject ("SwitchWeapon");
+		GameObject selector = new GameObject ("SwitchWeapon");
+		GameObject[] icons = selector.AddComponent<SwitchWeapon> ().Icons = new[] { Child ("PistolIcon", selector), Child ("RifleIcon", selector) };
+		icons [1].SetActive (false);
 
-		GameController game = new GameObject ("GameController").AddComponent<GameController> ();
+		GameController game = weapons.Controller = life.Controller = new GameObject ("GameController").AddComponent<GameController> ();
 		game.gameObject.AddComponent<ShowAd> ();
 		texts = new Behaviour[] {
 			game.youWinText = Label ("YouWin"), game.pauseText = Label ("Paused"), game.pauseTextShadow = Label ("PausedShadow"),
@@ -65,7 +72,7 @@ public static class Host
 		};
 		buttons = new[] {
 			game.PanelPause = Button ("PanelPause", false), game.ReplayButton = Button ("Replay", false), game.MenuButton = Button ("Menu", false),
-			game.BackButton = Button ("Back", false), game.PauseButton = Button ("PauseButton", true)
+			game.BackButton = Button ("Back", false), game.PauseButton = Button ("PauseButton", true), icons [0], icons [1]
 		};
 
 		SpawnController spawn = new GameObject ("SpawnController").AddComponent<SpawnController> ();
@@ -75,12 +82,14 @@ public static class Host
 		new GameObject ("ZombieSpawner").AddComponent<ZombieSpawner> ();
 
 		HealthWidget health = new GameObject ("HealthBar").AddComponent<HealthWidget> ();
+		life.HealthBar = health.gameObject;
 		health.hp_bar = hp = new GameObject ("HP").AddComponent<Slider> ();
 		health.shadow = new GameObject ("HPShadow").AddComponent<Image> ();
 		health.Live_icon = new GameObject ("LiveIcon");
 		health.Live_icon.AddComponent<Animator> ();
 		health.Live_icon.AddComponent<RectTransform> ();
 		ammo = Label ("AmmoLabel", true);
+		weapons.AmmoLabel = ammo.gameObject;
 		ammo.gameObject.AddComponent<MyAmmo> ();
 
 		foreach (Vector3 at in new[] { new Vector3 (0, 0, 10), new Vector3 (-12, 0, -4), new Vector3 (9, 0, -8) }) {

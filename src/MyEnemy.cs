@@ -17,6 +17,13 @@ public class MyEnemy : MonoBehaviour {
 	/// </summary>
 	public void TakeDamage(int dmg) {
 		Health -= dmg; 
+		SendMessage ("GetDamage");
+		// Only the hit that takes Health from above zero to zero or below kills.
+		if (Health <= 0 && Health + dmg > 0) {
+			SendMessage ("PrepareForDie");
+			GameObject.Find ("SpawnController").SendMessage ("ZombieKilled");
+			Destroy (gameObject);
+		}
 	}
 
 	private void Update() {

@@ -7,6 +7,8 @@ public class ZombieMovement : MonoBehaviour {
 	private NavMeshAgent navAgent;
 	private Animation animation;
 	public float DistanceForAttack;
+	public float AttackDamage = 10;
+	private float nextAttack;
 	private bool move = true;
 	private float Distance;
 
@@ -47,6 +49,17 @@ public class ZombieMovement : MonoBehaviour {
 		BroadcastMessage ("Attack");
 		move = true;
 		navAgent.Resume();
+	}
+
+	/// <summary>
+	/// Hurts the player within DistanceForAttack, at most once a second.
+	/// </summary>
+	void Attack()
+	{
+		if (Distance <= DistanceForAttack && Time.time >= nextAttack) {
+			nextAttack = Time.time + 1;
+			Player.SendMessage ("TakeDamage", AttackDamage);
+		}
 	}
 
 	/// <summary>
