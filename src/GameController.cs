@@ -112,14 +112,15 @@ public class GameController : MonoBehaviour {
 
 	public void ShowRVideo()
 	{
-		bool isShowVideo = AdHelper.PlayUnityVideoAd ();
-		Debug.Log ("RewardedVideo is show:" + isShowVideo);
-		// Health is restored only when PlayUnityVideoAd returns true. Pause then toggles the
-		// paused state.
-		if (isShowVideo) {
-			Pause();
-			GameObject.FindGameObjectWithTag("Player").BroadcastMessage ("FullHP");
-		}
+		AdHelper.PlayUnityVideoAd (isShowVideo => {
+			Debug.Log ("RewardedVideo is show:" + isShowVideo);
+			// Health is restored only when PlayUnityVideoAd hands on true. Pause then toggles the
+			// paused state.
+			if (isShowVideo) {
+				Pause();
+				GameObject.FindGameObjectWithTag("Player").BroadcastMessage ("FullHP");
+			}
+		});
 	}
 
 	public void Finish()

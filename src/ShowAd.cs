@@ -18,10 +18,10 @@ public class ShowAd : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Returns false when the rewarded zone is not ready. Skipped and failed results set the flag
-	/// to false.
+	/// Hands done false when the rewarded zone is not ready, else the result once the video closes:
+	/// skipped and failed results set the flag to false.
 	/// </summary>
-	public bool PlayUnityVideoAd(){
+	public void PlayUnityVideoAd(System.Action<bool> done){
 		if (Advertisement.isReady ("rewardedVideoZone")) {
 			bool resultBool = true;
 			Advertisement.Show ("rewardedVideoZone", new ShowOptions {
@@ -39,11 +39,11 @@ public class ShowAd : MonoBehaviour {
 						resultBool = false;
 						break;
 					}
+					done (resultBool);
 				}
 			});
-			return resultBool;
 		} else {
-			return false;
+			done (false);
 		}
 	}
 }

@@ -8,7 +8,6 @@ public class ZombieMovement : MonoBehaviour {
 	private Animation animation;
 	public float DistanceForAttack;
 	public float AttackDamage = 10;
-	private float nextAttack;
 	private bool move = true;
 	private float Distance;
 
@@ -24,8 +23,8 @@ public class ZombieMovement : MonoBehaviour {
 	void Update () {
 		Distance = Vector3.Distance (Player.transform.position, transform.position);
 
-		// Sent every frame while the zombie is within stopping distance.
-		if (Distance < navAgent.stoppingDistance) {
+		// Sent while the zombie is within stopping distance and not already attacking or hit.
+		if (move && Distance < navAgent.stoppingDistance) {
 			BroadcastMessage ("preAttack");
 		}
 		// move is cleared while the attack or hit animation plays, so walking does not override
@@ -52,12 +51,11 @@ public class ZombieMovement : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Hurts the player within DistanceForAttack, at most once a second.
+	/// Hurts the player within DistanceForAttack.
 	/// </summary>
 	void Attack()
 	{
-		if (Distance <= DistanceForAttack && Time.time >= nextAttack) {
-			nextAttack = Time.time + 1;
+		if (Distance <= DistanceForAttack) {
 			Player.SendMessage ("TakeDamage", AttackDamage);
 		}
 	}

@@ -53,7 +53,7 @@ public class ZombieSpawner : MonoBehaviour {
 	{
 		if (ClearHits.Count > 0) {
 
-			int positionNumber = Random.Range (0, ClearHits.Count - 1);
+			int positionNumber = Random.Range (0, ClearHits.Count);
 			// The integer overload excludes 3, so 0 to 2 map to strong, fat and regular, giving
 			// names like "Zombie_strong".
 			int randType = Random.Range (0,3);

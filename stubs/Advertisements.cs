@@ -1,5 +1,6 @@
 // Stand-in for Unity Ads, an ad service that can't be reached here: an ad is ready once the service
-// is initialized, showing one logs its zone, and a viewer always watches it to the end.
+// is initialized, showing one logs its zone, and it closes at the start of the next frame, watched to
+// the end unless a test sets another result.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -15,6 +16,8 @@ namespace UnityEngine.Advertisements
 	public static class Advertisement
 	{
 		static bool initialized;
+		public static ShowResult result = ShowResult.Finished;
+		internal static Action closing;
 
 		public static void Initialize(string appId, bool testMode) => initialized = true;
 		public static bool isReady(string zoneId) => initialized;
@@ -22,7 +25,7 @@ namespace UnityEngine.Advertisements
 		public static void Show(string zoneId, ShowOptions options = null)
 		{
 			Debug.Log ("Ad shown: " + zoneId);
-			options?.resultCallback?.Invoke (ShowResult.Finished);
+			closing = () => options?.resultCallback?.Invoke (result);
 		}
 	}
 }

@@ -56,6 +56,7 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
+			System.Threading.Interlocked.Exchange (ref Advertisements.Advertisement.closing, null)?.Invoke ();
 			Time.deltaTime = Step * Time.timeScale;
 			Time.time += Time.deltaTime;
 			List<Behaviour> live = Objects ().SelectMany (g => g.components).OfType<Behaviour> ().ToList ();
