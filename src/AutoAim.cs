@@ -9,7 +9,7 @@ public enum SideType{
 }
 
 public class ColliderSide{
-	public GameObject builing;
+	public GameObject building;
 	public SideType side;
 	public int Count;
 }
@@ -67,14 +67,14 @@ public class AutoAim : MonoBehaviour {
 			}
 			// NearestEnemy and the Aim coroutine are only reached inside this debug branch.
 			if (debugRaysEnabled && frontHits.Count () > 0) {
-				float distan = float.MaxValue;
+				float nearestDistance = float.MaxValue;
 				foreach (RaycastHit h in frontHits) {
 					if (h.distance <= fovMaxDistance) {
 						if (h.transform && h.transform.tag == "Enemy") {
 							Debug.DrawLine (transform.position, h.point, Color.red);
 
-							if (distan > h.distance) {
-								distan = h.distance;
+							if (nearestDistance > h.distance) {
+								nearestDistance = h.distance;
 								NearestEnemy = h.transform.gameObject;
 							}
 							if (CanAim) {

@@ -92,14 +92,14 @@ public class TPSA_AI_Eyes : MonoBehaviour
 			ColliderSide c = new ColliderSide ();
 			c.side = SideType.Back;
 			c.Count = 1;
-			c.builing = building;
+			c.building = building;
 			col.Add(c);
 		}
 		if (Mathf.Approximately (angle, 180.0f)) {
 			ColliderSide c = new ColliderSide ();
 			c.side = SideType.Front;
 			c.Count = 1;
-			c.builing = building;
+			c.building = building;
 			col.Add(c);
 		} 			
 		if (Mathf.Approximately (angle, 90.0f)) {
@@ -109,13 +109,13 @@ public class TPSA_AI_Eyes : MonoBehaviour
 				ColliderSide c = new ColliderSide ();
 				c.side = SideType.Right;
 				c.Count = 1;
-				c.builing = building;
+				c.building = building;
 				col.Add(c);
 			} else {
 				ColliderSide c = new ColliderSide ();
 				c.side = SideType.Left;
 				c.Count = 1;
-				c.builing = building;
+				c.building = building;
 				col.Add(c);
 			}			
 		}
