@@ -78,6 +78,6 @@ public class ZombieMovement : MonoBehaviour {
 		// The dead prefab is found by the live name without "(Clone)", so both folders need
 		// matching names. For example, "Zombie_fat(Clone)" loads "Prefab/Zombie_dead/Zombie_fat".
 		string modelName = this.gameObject.name.Replace ("(Clone)", string.Empty);
-		GameObject ModelZombie = Instantiate ((GameObject)Resources.Load ("Prefab/Zombie_dead/" + modelName), transform.position, transform.rotation) as GameObject;
+		Instantiate (Resources.Load ("Prefab/Zombie_dead/" + modelName), transform.position, transform.rotation);
 	}
 }

@@ -58,7 +58,7 @@ public class ZombieSpawner : MonoBehaviour {
 			// names like "Zombie_strong".
 			int randType = Random.Range (0,3);
 			string modelName = "Zombie_" + (ZombieType)randType;
-			GameObject ModelZombie = Instantiate ((GameObject)Resources.Load ("Prefab/Zombie_live/"+ modelName), ClearHits [positionNumber].point, Quaternion.identity) as GameObject;
+			Instantiate (Resources.Load ("Prefab/Zombie_live/"+ modelName), ClearHits [positionNumber].point, Quaternion.identity);
 			// The timer resets only after a spawn. With no clear hit it stays negative, and a
 			// spawn is retried every frame.
 			timer = RespTime;
