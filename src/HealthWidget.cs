@@ -36,7 +36,7 @@ public class HealthWidget : MonoBehaviour {
 		shadow.enabled = false;
 		animator.enabled = false;
 		RectTransform loc = Live_icon.GetComponent<RectTransform> ();
-		loc.localScale = new Vector3 (1,1,1);		
+		loc.localScale = Vector3.one;		
 	}
 
 	// Update is called once per frame

@@ -392,6 +392,7 @@ namespace UnityEngine
 		public static Vector3 forward => new Vector3 (0, 0, 1);
 		public static Vector3 up => new Vector3 (0, 1, 0);
 		public static Vector3 right => new Vector3 (1, 0, 0);
+		public static Vector3 one => new Vector3 (1, 1, 1);
 		public float this[int i] => i == 0 ? x : i == 1 ? y : z;
 		public float magnitude => (float)Math.Sqrt (Dot (this, this));
 		public Vector3 normalized => this / magnitude;
