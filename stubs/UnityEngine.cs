@@ -292,7 +292,7 @@ namespace UnityEngine
 
 	public class RectTransform : Component
 	{
-		public Vector3 localScale = new Vector3 (1, 1, 1);
+		public Vector3 localScale = Vector3.one;
 	}
 
 	public static class Time
@@ -445,7 +445,7 @@ namespace UnityEngine
 	public class BoxCollider : Component
 	{
 		public Vector3 center;
-		public Vector3 size = new Vector3 (1, 1, 1);
+		public Vector3 size = Vector3.one;
 
 		/// <summary>Where a ray from outside enters the box, at t along the unit direction (a zero
 		/// component divides to an infinity, inside the slab or out).</summary>
